@@ -438,6 +438,8 @@ namespace UFC_GUI
                 PortRecevidLen = 0;
                 Flag_Version = false;
                 Flag_ReadVersion = false;
+                Flag_ReadConfig = false;
+                Flag_Config = false;
             }
         }
 
@@ -985,9 +987,8 @@ namespace UFC_GUI
              {                
                  System.IO.FileStream fs;
 
-                 // The name has minute resolution and FileMode.Create overwrites, so a new file
-                 // within the same minute replaces the earlier one.
-                 LogFileName = "./UFM01_" + System.DateTime.Now.ToString("yyyyMMddHHmm") + ".csv";
+                 // The name has second resolution, so each connect starts its own file.
+                 LogFileName = "./UFM01_" + System.DateTime.Now.ToString("yyyyMMddHHmmss") + ".csv";
 
                  
                  fs = new System.IO.FileStream(LogFileName, System.IO.FileMode.Create, System.IO.FileAccess.Write);

@@ -52,6 +52,8 @@ namespace UFC_GUI.Tests
 
         public void Dispose()
         {
+            // A message box that a failing test left open would hold up the tests after it.
+            foreach (Form stray in Application.OpenForms.Cast<Form>().Where(open => open != Form).ToArray()) stray.Close();
             if (!Form.IsDisposed) Form.Close();
             if (!Socat.HasExited) Socat.Kill();
             Socat.WaitForExit();

@@ -1,5 +1,7 @@
 using System.Drawing;
 using System.IO;
+using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -69,6 +71,37 @@ namespace UFC_GUI.Tests
             string[] lines = File.ReadAllLines(Directory.GetFiles(".", "UFM01_*.csv")[0]);
             Assert.Equal("Time,DevID,Volume L,Flow L/H,Temperature Degree,Status", lines[0]);
             Assert.Matches(@"^\d\d:\d\d:\d\d:\d{4},123456789,123456\.000,-12\.340,19\.0,0x00000000$", lines[1]);
+        }
+        [Fact]
+        public void EachConnectLogsToAFileOfItsOwn()
+        {
+            System.Func<int[]> linesPerFile = () => Directory.GetFiles(".", "UFM01_*.csv").OrderBy(name => name).Select(name => File.ReadAllLines(name).Length).ToArray();
+            Get<CheckBox>("SaveAllData_checkBox").Checked = true;
+            Reply(WithoutID);
+            Assert.True(PumpUntil(() => linesPerFile().SequenceEqual(new[] { 2 })));
+            Reply(WithID);
+            Assert.True(PumpUntil(() => linesPerFile().SequenceEqual(new[] { 3 })));
+
+            Click("ComLink_button");
+            Connect();
+            Thread.Sleep(1100);
+            Reply(WithoutID);
+            Assert.True(PumpUntil(() => linesPerFile().SequenceEqual(new[] { 3, 2 })));
+        }
+
+        [Fact]
+        public void DisconnectDropsAConfigReplyCutOff()
+        {
+            Click("ReadConfig_button");
+            Reply(0xE5, 0xA0, 0x00);
+            Assert.True(PumpUntil(() => Get<Button>("PortStatus_button").BackColor == Color.White));
+            Click("ComLink_button");
+            Connect();
+
+            Reply(WithoutID);
+            PumpUntil(() => Application.OpenForms.Count > 1 || Get<TextBox>("Volume_textBox").Text == "123.456 L");
+            Assert.Single(Application.OpenForms);
+            Assert.Equal("123.456 L", Get<TextBox>("Volume_textBox").Text);
         }
     }
 }
