@@ -58,35 +58,45 @@ namespace UFC_GUI.Tests
             Assert.Equal("1.000 L/H", Get<TextBox>("Flow_textBox").Text);
         }
 
+        static string[] LogFiles()
+        {
+            return Directory.GetFiles(".", "UFM01_*.csv").OrderBy(name => name).ToArray();
+        }
+
+        static int[] LinesPerLogFile()
+        {
+            return LogFiles().Select(name => File.ReadAllLines(name).Length).ToArray();
+        }
+
         [Fact]
         public void DataSaveLogsEachReadingOnlyWhenTicked()
         {
             Reply(WithoutID);
             Assert.True(PumpUntil(() => Get<TextBox>("Volume_textBox").Text == "123.456 L"));
-            Assert.Empty(Directory.GetFiles(".", "UFM01_*.csv"));
+            Assert.Empty(LogFiles());
 
             Get<CheckBox>("SaveAllData_checkBox").Checked = true;
             Reply(WithID);
-            Assert.True(PumpUntil(() => Directory.GetFiles(".", "UFM01_*.csv").Length == 1 && File.ReadAllLines(Directory.GetFiles(".", "UFM01_*.csv")[0]).Length == 2));
-            string[] lines = File.ReadAllLines(Directory.GetFiles(".", "UFM01_*.csv")[0]);
+            Assert.True(PumpUntil(() => LinesPerLogFile().SequenceEqual(new[] { 2 })));
+            string[] lines = File.ReadAllLines(LogFiles()[0]);
             Assert.Equal("Time,DevID,Volume L,Flow L/H,Temperature Degree,Status", lines[0]);
             Assert.Matches(@"^\d\d:\d\d:\d\d:\d{4},123456789,123456\.000,-12\.340,19\.0,0x00000000$", lines[1]);
         }
+
         [Fact]
         public void EachConnectLogsToAFileOfItsOwn()
         {
-            System.Func<int[]> linesPerFile = () => Directory.GetFiles(".", "UFM01_*.csv").OrderBy(name => name).Select(name => File.ReadAllLines(name).Length).ToArray();
             Get<CheckBox>("SaveAllData_checkBox").Checked = true;
             Reply(WithoutID);
-            Assert.True(PumpUntil(() => linesPerFile().SequenceEqual(new[] { 2 })));
+            Assert.True(PumpUntil(() => LinesPerLogFile().SequenceEqual(new[] { 2 })));
             Reply(WithID);
-            Assert.True(PumpUntil(() => linesPerFile().SequenceEqual(new[] { 3 })));
+            Assert.True(PumpUntil(() => LinesPerLogFile().SequenceEqual(new[] { 3 })));
 
             Click("ComLink_button");
             Connect();
             Thread.Sleep(1100);
             Reply(WithoutID);
-            Assert.True(PumpUntil(() => linesPerFile().SequenceEqual(new[] { 3, 2 })));
+            Assert.True(PumpUntil(() => LinesPerLogFile().SequenceEqual(new[] { 3, 2 })));
         }
 
         [Fact]
