@@ -6,7 +6,6 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using UFC_GUI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -53,7 +52,7 @@ namespace UFC_GUI.Tests
         public void Dispose()
         {
             // A message box that a failing test left open would hold up the tests after it.
-            foreach (Form stray in Application.OpenForms.Cast<Form>().Where(open => open != Form).ToArray()) stray.Close();
+            foreach (Form stray in MessageBoxes()) stray.Close();
             if (!Form.IsDisposed) Form.Close();
             if (!Socat.HasExited) Socat.Kill();
             Socat.WaitForExit();
@@ -121,6 +120,11 @@ namespace UFC_GUI.Tests
             return true;
         }
 
+        Form[] MessageBoxes()
+        {
+            return Application.OpenForms.Cast<Form>().Where(open => open != Form).ToArray();
+        }
+
         /// <summary>Runs act and closes the message box it opens; returns the box's text.</summary>
         protected string MessageOf(Action act)
         {
@@ -129,7 +133,7 @@ namespace UFC_GUI.Tests
             closer.Interval = 50;
             closer.Tick += (sender, e) =>
             {
-                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(open => open != Form);
+                Form box = MessageBoxes().FirstOrDefault();
                 if (box == null || text != null) return;
                 text = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
                 box.Close();
