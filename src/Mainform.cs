@@ -150,10 +150,11 @@ namespace UFC_GUI
         private void DataParserTimer_Process(Object source, System.Timers.ElapsedEventArgs e)
         {
             // System.Timers.Timer raises Elapsed on a pool thread. The parse is moved to the UI
-            // thread because it writes controls and reads the check box.
+            // thread because it writes controls and reads the check box. A report whose digits are
+            // not decimal is dropped, as one with a wrong tag is.
             if (this.InvokeRequired)
             {
-                this.BeginInvoke(new MethodInvoker(() => { DataParserTimer_Process(source, e); }));
+                this.BeginInvoke(new MethodInvoker(() => { try { DataParserTimer_Process(source, e); } catch (FormatException) { UpdateInfor("1"); } }));
                 return;
             }
 
@@ -662,9 +663,9 @@ namespace UFC_GUI
                             PortRecevidPkg[PortRecevidLen++] = readBuffer[i];
                         }
 
-                        // A frame completes only when the running length equals Pkg_Define_Len
-                        // exactly.
-                        if(Pkg_Define_Len != PortRecevidLen)
+                        // A frame completes once the running length reaches Pkg_Define_Len; bytes
+                        // past it are dropped.
+                        if(PortRecevidLen < Pkg_Define_Len)
                         {
                             return;
                         }
@@ -675,9 +676,8 @@ namespace UFC_GUI
                         return;
                     }                    
                     // The type is stored first. The flag in [1] tells the timer that a new report
-                    // is waiting.
+                    // is waiting, so it is set only once the payload is copied.
                     Meter_ReportBuff[0] = Pkg_DataType;
-                    Meter_ReportBuff[1] = 1;
 
                     // Copies frame bytes 2 through Pkg_Define_Len − 3 to index 3 onward. The
                     // header and type bytes and the last two bytes of the frame are not copied.
@@ -686,15 +686,17 @@ namespace UFC_GUI
                     {
                         Meter_ReportBuff[i + 1] = PortRecevidPkg[i];
                     }
+                    Meter_ReportBuff[1] = 1;
 
                     PortRecevidLen = 0;
                 }
                 
             }catch
             {
-                // Any exception drops the partial frame, so the next header starts from an empty
-                // buffer.
+                // Any exception drops the partial frame and a config reply that failed to parse,
+                // so the next header starts from an empty buffer.
                 PortRecevidLen =0;
+                Flag_Config = false;
             }
         }
 
