@@ -160,8 +160,6 @@ namespace UFC_GUI
 
             int i;
 
-            System.Timers.Timer currentTimer = (System.Timers.Timer)source;
-
             // Payload starts at index 3. The receive handler stores the report type in [0] and the
             // new-report flag in [1], leaves [2] unwritten, and copies frame bytes from index 2
             // onward to index 3 onward.
@@ -329,10 +327,10 @@ namespace UFC_GUI
             string[] test = System.IO.Ports.SerialPort.GetPortNames();
 
             SelCom_comboBox.Items.Clear();
-            SelCom_comboBox.Items.Add((object)"Unused");
+            SelCom_comboBox.Items.Add("Unused");
             foreach (string port in test)
             {
-                if (port.Length > 5) deviceName = port.Substring(0, 5).ToString();
+                if (port.Length > 5) deviceName = port.Substring(0, 5);
                 else deviceName = port;
 
                 SelCom_comboBox.Items.Add(deviceName);
@@ -757,12 +755,9 @@ namespace UFC_GUI
 
          private void Set_StartFlow_button_Click(object sender, EventArgs e)
          {
-             double tempval = 0;
              try
              {
-                 tempval = Convert.ToDouble(StartFlow_textBox.Text);
-
-                 Set_StartFlow = tempval;
+                 Set_StartFlow = Convert.ToDouble(StartFlow_textBox.Text);
              }
              catch
              {
@@ -821,15 +816,9 @@ namespace UFC_GUI
              temp3on3 = (byte)(Set_StartFlow_temp / 10000);
 
 
-             string temp3strd1, temp3strd2, temp3strd3;
-
-             temp3strd1 = temp3on1.ToString("");
-             temp3strd2 = temp3on2.ToString("");
-             temp3strd3 = temp3on3.ToString("");
-
-             temp3on1 = Convert.ToByte(temp3strd1, 16);
-             temp3on2 = Convert.ToByte(temp3strd2, 16);
-             temp3on3 = Convert.ToByte(temp3strd3, 16);
+             temp3on1 = Convert.ToByte(temp3on1.ToString(), 16);
+             temp3on2 = Convert.ToByte(temp3on2.ToString(), 16);
+             temp3on3 = Convert.ToByte(temp3on3.ToString(), 16);
 
 
 
@@ -840,22 +829,17 @@ namespace UFC_GUI
 
              CmdSendData[19] = 0xA4;
              CmdSendData[20] = ShiftDir;
-             UInt16 shift110temp,shift100temp;
+             byte shift110temp,shift100temp;
              // ShiftTime uses the same digit packing, read as hhmm: 1230 becomes 0x30, 0x12.
              // ShiftTime must not exceed 9999.
              shift110temp = (byte)(ShiftTime % 100);          //分钟数
              shift100temp = (byte)(ShiftTime / 100);          //小时数
 
-             string temp1strd, temp2strd;
-             temp1strd = shift110temp.ToString("");
-             temp2strd = shift100temp.ToString("");
+             shift110temp = Convert.ToByte(shift110temp.ToString(), 16);
+             shift100temp = Convert.ToByte(shift100temp.ToString(), 16);
 
-
-             shift110temp = Convert.ToByte(temp1strd, 16);
-             shift100temp = Convert.ToByte(temp2strd, 16);
-
-             CmdSendData[21] = (byte)shift110temp;
-             CmdSendData[22] = (byte)shift100temp;
+             CmdSendData[21] = shift110temp;
+             CmdSendData[22] = shift100temp;
 
              //Error Check
              UInt16 temp16tSum=0;
@@ -889,7 +873,7 @@ namespace UFC_GUI
             byte temp8t=0;
             int i=2;
 
-            byte Pkg_Head =Rec[i++];
+            i++;
 
             temp8t = Rec[i++];
 
@@ -942,16 +926,13 @@ namespace UFC_GUI
                         else
                         {
                             ShiftDir = Rec[i++];
-                            UInt16 h;
 
                             tempref3 = Rec[i++];
                             temp8t = Rec[i++];
 
                             // Shift time is read back the same way: 30 12 gives 1230.
                             string tempstr = temp8t.ToString("X2") + tempref3.ToString("X2");
-                            h = Convert.ToUInt16(tempstr);
-
-                            ShiftTime = h;
+                            ShiftTime = Convert.ToUInt16(tempstr);
 
                             // On success only frequency and start flow are shown.
                             UpdateConfigInfor("");
@@ -1088,7 +1069,7 @@ namespace UFC_GUI
              if (Config_groupBox.InvokeRequired == false)
              {
                  // Set_Frequency must be 1, 2 or 4 here, so that log2 gives combo index 0, 1 or 2.
-                 Frequency_comboBox.SelectedIndex = (int)Math.Log((double)Set_Frequency, 2);
+                 Frequency_comboBox.SelectedIndex = (int)Math.Log(Set_Frequency, 2);
                  StartFlow_textBox.Text = Set_StartFlow.ToString("F1");
              }
              else
@@ -1103,8 +1084,7 @@ namespace UFC_GUI
              byte[] SendCmdData = new byte[1];
              SendCmdData[0] = 0xFD;
 
-             bool Status = CheckMeterStatus();
-             if (Status == true)
+             if (CheckMeterStatus())
              {              
                  SendCmd(OPCODE_CLEAR_VOLUME, SendCmdData);
              }
@@ -1115,8 +1095,7 @@ namespace UFC_GUI
          {
              byte[] SendCmdData = new byte[1];
              SendCmdData[0] = SensorMode;
-             bool Status = CheckMeterStatus();
-             if (Status == true)
+             if (CheckMeterStatus())
              {
                  SendCmd(OPCODE_MODE_SWITCH, SendCmdData);
 
@@ -1145,8 +1124,7 @@ namespace UFC_GUI
             
              SendCmdData[0] = 0xCB;
              
-             bool Status = CheckMeterStatus();
-             if (Status == true)
+             if (CheckMeterStatus())
              {
                  SendCmd(OPCODE_READ_SENSOR, SendCmdData);
              }
@@ -1158,8 +1136,7 @@ namespace UFC_GUI
 
              SendCmdData[0] = 0x0F;
 
-             bool Status = CheckMeterStatus();
-             if (Status == true)
+             if (CheckMeterStatus())
              {
                  SendCmd(OPCODE_READ_SENSOR, SendCmdData);
              }
@@ -1171,8 +1148,7 @@ namespace UFC_GUI
 
              CmdBuffers[0] = 0xCB;
             
-             bool Status = CheckMeterStatus();
-             if (Status == true)
+             if (CheckMeterStatus())
              {
                  SendCmd(OPCODE_RESET, CmdBuffers);                
              }
@@ -1184,8 +1160,7 @@ namespace UFC_GUI
 
              CmdBuffers[0] = 0x62;
 
-             bool Status = CheckMeterStatus();
-             if (Status == true)
+             if (CheckMeterStatus())
              {
                  SendCmd(OPCODE_READ_VER, CmdBuffers);
                  // Makes the receive handler take the next 0xE5-led reply as a version.
@@ -1210,8 +1185,7 @@ namespace UFC_GUI
          /// </summary>
          private bool CheckMeterStatus()
          {
-             bool Status = Port1.IsOpen ;
-             return Status;
+             return Port1.IsOpen;
          }
 
          #endregion
