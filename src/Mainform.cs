@@ -32,7 +32,7 @@ namespace UFC_GUI
         /// <summary>
         /// Command frames start FE FE 11 and end with 16.
         /// </summary>
-        const int CMD_HEAD_First = 254;                               //收发数据帧头
+        const int CMD_HEAD_FIRST = 254;                               //收发数据帧头
         const int CMD_HEAD_SECOND = 254;                               //收发数据帧头
         const int CMD_START = 17;                               //发送数据帧起始字节
         const int CMD_STOP = 22;                                //发送数据结束字节
@@ -324,11 +324,11 @@ namespace UFC_GUI
         private void Load_ComPort()
         {
             string deviceName = "";
-            string[] test = System.IO.Ports.SerialPort.GetPortNames();
+            string[] portNames = System.IO.Ports.SerialPort.GetPortNames();
 
             SelCom_comboBox.Items.Clear();
             SelCom_comboBox.Items.Add("Unused");
-            foreach (string port in test)
+            foreach (string port in portNames)
             {
                 if (port.Length > 5) deviceName = port.Substring(0, 5);
                 else deviceName = port;
@@ -704,7 +704,7 @@ namespace UFC_GUI
          /// </summary>
          private void SendCmd(byte CmdValue, byte[] SendData)
          {            
-             CmdSendData[0] = CMD_HEAD_First;
+             CmdSendData[0] = CMD_HEAD_FIRST;
              CmdSendData[1] = CMD_HEAD_SECOND;
              CmdSendData[2] = CMD_START;
              CmdSendData[3] = CmdValue;
@@ -784,7 +784,7 @@ namespace UFC_GUI
          /// </summary>
          private void SendConfigCmd()
          {
-             CmdSendData[0] = CMD_HEAD_First;
+             CmdSendData[0] = CMD_HEAD_FIRST;
              CmdSendData[1] = CMD_HEAD_SECOND;
              CmdSendData[2] = CMD_START;
              CmdSendData[3] = OPCODE_CONFIG;
@@ -809,37 +809,37 @@ namespace UFC_GUI
              // 1234, sent as 0x34, 0x12, 0x00. Each group must stay two decimal digits for
              // Convert.ToByte(…, 16) to fit a byte, so the value must stay below 100000.0.
              UInt64 Set_StartFlow_temp = (ulong)(Set_StartFlow * 10);
-             byte temp3on1, temp3on2, temp3on3;
+             byte startFlowLow, startFlowMid, startFlowHigh;
 
-             temp3on1 = (byte)(Set_StartFlow_temp % 10000 % 100);
-             temp3on2 = (byte)(Set_StartFlow_temp % 10000 / 100);
-             temp3on3 = (byte)(Set_StartFlow_temp / 10000);
+             startFlowLow = (byte)(Set_StartFlow_temp % 10000 % 100);
+             startFlowMid = (byte)(Set_StartFlow_temp % 10000 / 100);
+             startFlowHigh = (byte)(Set_StartFlow_temp / 10000);
 
 
-             temp3on1 = Convert.ToByte(temp3on1.ToString(), 16);
-             temp3on2 = Convert.ToByte(temp3on2.ToString(), 16);
-             temp3on3 = Convert.ToByte(temp3on3.ToString(), 16);
+             startFlowLow = Convert.ToByte(startFlowLow.ToString(), 16);
+             startFlowMid = Convert.ToByte(startFlowMid.ToString(), 16);
+             startFlowHigh = Convert.ToByte(startFlowHigh.ToString(), 16);
 
 
 
              CmdSendData[15] = 0xA3;
-             CmdSendData[16] = temp3on1;
-             CmdSendData[17] = temp3on2;
-             CmdSendData[18] = temp3on3;
+             CmdSendData[16] = startFlowLow;
+             CmdSendData[17] = startFlowMid;
+             CmdSendData[18] = startFlowHigh;
 
              CmdSendData[19] = 0xA4;
              CmdSendData[20] = ShiftDir;
-             byte shift110temp,shift100temp;
+             byte shiftMinute,shiftHour;
              // ShiftTime uses the same digit packing, read as hhmm: 1230 becomes 0x30, 0x12.
              // ShiftTime must not exceed 9999.
-             shift110temp = (byte)(ShiftTime % 100);          //分钟数
-             shift100temp = (byte)(ShiftTime / 100);          //小时数
+             shiftMinute = (byte)(ShiftTime % 100);          //分钟数
+             shiftHour = (byte)(ShiftTime / 100);          //小时数
 
-             shift110temp = Convert.ToByte(shift110temp.ToString(), 16);
-             shift100temp = Convert.ToByte(shift100temp.ToString(), 16);
+             shiftMinute = Convert.ToByte(shiftMinute.ToString(), 16);
+             shiftHour = Convert.ToByte(shiftHour.ToString(), 16);
 
-             CmdSendData[21] = shift110temp;
-             CmdSendData[22] = shift100temp;
+             CmdSendData[21] = shiftMinute;
+             CmdSendData[22] = shiftHour;
 
              //Error Check
              UInt16 temp16tSum=0;
