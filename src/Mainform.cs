@@ -646,11 +646,10 @@ namespace UFC_GUI
                             return;
                         }
                     }
-                    else if (PortRecevidLen > 0 && PortRecevidLen > 1)
+                    else if (PortRecevidLen > 1)
                     {
-                        // 200 is the size of PortRecevidPkg; a frame that would pass it is
-                        // discarded.
-                        if (PortRecevidLen + readBuffer.Length > 200)
+                        // A frame that would pass the end of PortRecevidPkg is discarded.
+                        if (PortRecevidLen + readBuffer.Length > PortRecevidPkg.Length)
                         {
                             PortRecevidLen = 0;
                             return;
@@ -846,7 +845,7 @@ namespace UFC_GUI
 
              // The checksum is the low byte of the sum of bytes 3 through 22, from opcode to the
              // last time byte.
-             for(int y=3;y<0x15+2;y++)
+             for(int y=3;y<23;y++)
              {
                     temp16tSum+=CmdSendData[y];    
              }
